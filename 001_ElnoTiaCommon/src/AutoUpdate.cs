@@ -1,4 +1,3 @@
-using AutoUpdateContract.Common;
 using NLog;
 using Newtonsoft.Json;
 using System;
