@@ -140,7 +140,6 @@ namespace ElnoTia.Common
             try
             {
                 logger.Debug("LoadUpdater {0}", version.ToString());
-                ProcessStartInfo process = null;
                 var updaterPath = Path.Combine(Request.UpdaterPath, "AutoUpdate.exe");
                 if (!File.Exists(updaterPath))
                     throw new Exception(string.Format("Cannot find GameClockUpdater at '{0}'", updaterPath));
@@ -148,13 +147,13 @@ namespace ElnoTia.Common
                 Request.ZipFileName = version.ToString() + ".zip";
                 // The request is passed as JSON and then Base64 encoded, so quotes and spaces in
                 // the paths cannot break the command-line argument.
-                var requestJson = Convert.ToBase64String(Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(Request)));
-                logger.Debug("Serialized request: {0}", requestJson);
+                var requestBase64 = Convert.ToBase64String(Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(Request)));
+                logger.Debug("Serialized request: {0}", requestBase64);
 
-                process = new ProcessStartInfo(updaterPath);
-                process.WindowStyle = ProcessWindowStyle.Normal;
-                process.Arguments = requestJson;
-                System.Diagnostics.Process.Start(process);
+                var startInfo = new ProcessStartInfo(updaterPath);
+                startInfo.WindowStyle = ProcessWindowStyle.Normal;
+                startInfo.Arguments = requestBase64;
+                Process.Start(startInfo);
                 logger.Debug("LoadUpdater complete, exiting application");
                 // Exiting is raised before Application.Exit so subscribers can save state while
                 // the forms still exist.
